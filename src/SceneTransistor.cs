@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class SceneTransistor : MonoBehaviour {
+
+	public Animator animFader;
+	public float timer;
+
+	bool isFadingOut = false;
+	string nextSceneName;
+
+	void Start(){
+
+
+		if (animFader) {//dont use animator if not specified
+			animFader.SetTrigger ("In");
+		}
+	}
+
+	/// <summary>
+	/// isUnscaledTime only matters when a fader is assigned.
+	/// </summary>
+	public void FadeToScene(string inNextScene,bool isUnscaledTime=false)
+	{
+		// Repeat calls are ignored, so the first requested scene wins.
+		if (isFadingOut)
+			return;
+
+		isFadingOut = true;
+		nextSceneName = inNextScene;
+
+		if (animFader) {//dont use animator if not specified
+			if(isUnscaledTime){//if its game over, use unscaledtime instead
+				animFader.updateMode = AnimatorUpdateMode.UnscaledTime;
+			}
+			animFader.SetTrigger ("Out");
+		} else {
+			// Invoke uses scaled time, so with timeScale at zero this never fires.
+			Invoke ("GoToNextScene", timer);
+		}
+
+
+	}
+
+	void GoToNextScene(){
+		Time.timeScale = 1f;//this will reset the time scale even if the game was paused
+		Application.LoadLevel (nextSceneName);
+	}
+}
