@@ -1,5 +1,4 @@
 using UnityEngine;
-using Extensions;
 using UnityEngine.UI;
 
 public class MoneyToUi : MonoBehaviour
