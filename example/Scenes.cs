@@ -1,0 +1,64 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using static Build;
+
+/// <summary>
+/// The scene builders: each makes the GameObjects, components, serialized values, references, prefabs,
+/// placeholder sprites and animator clips that its scene's scripts use.
+/// </summary>
+static class Scenes
+{
+	public static void Register()
+	{
+		SceneManager.Register("menu", Menu);
+		SceneManager.Register("stats", Stats);
+	}
+
+	static void Menu()
+	{
+		SceneTransistor transistor = Common();
+		GameObject canvas = Canvas();
+		Txt("Title", canvas, "Boxing");
+		Txt("BtnPlay", canvas, "Play");
+		Txt("BtnStore", canvas, "Store");
+		Txt("BtnStats", canvas, "Stats");
+		Txt("BtnTutorial", canvas, "Tutorial");
+		MoneyUi(canvas);
+		UiPanel quit = Panel("Quit", canvas, out GameObject _, "TxtQuit", "Quit the game?", "BtnYes", "Yes", "BtnNo", "No");
+		Add<Menu>(Obj("Menu"), "sceneTransis", transistor, "uiPnlQuit", quit);
+
+		GameObject titleBgm = Obj("TitleBgm");
+		AudioSource bgm = Audio(titleBgm);
+		titleBgm.AddComponent<TitleBgm>();
+		AudioSource click = Audio(Obj("AudioClick"));
+		GameObject settings = Obj("AudioSettings", canvas);
+		object btnSound = Nested(typeof(AudioSettings), "ButtonData", "img", Img("BtnSound", settings), "sprOn", new Sprite("soundOn"), "sprOff", new Sprite("soundOff"));
+		object btnMusic = Nested(typeof(AudioSettings), "ButtonData", "img", Img("BtnMusic", settings), "sprOn", new Sprite("musicOn"), "sprOff", new Sprite("musicOff"));
+		Add<AudioSettings>(settings, "btnSound", btnSound, "btnMusic", btnMusic, "audioBgm", bgm, "audioSounds", new[] { click });
+
+		Ads(true);
+		Obj("Cheat").AddComponent<Cheat>();
+		Obj("FpsJacker").AddComponent<FpsJacker>();
+		Obj("GarbageCollector").AddComponent<GarbageCollector>();
+	}
+
+	static MoneyToUi MoneyUi(GameObject canvas)
+	{
+		GameObject go = Obj("MoneyToUi", canvas);
+		return Add<MoneyToUi>(go, "txtMoney", Txt("TxtMoney", go, ""));
+	}
+
+	static void Stats()
+	{
+		Common();
+		GameObject go = Obj("UiStats", Canvas());
+		Add<UiStats>(go,
+			"txtEnemiesDefeated", Txt("EnemiesDefeated", go, ""),
+			"txtMoneyCollected", Txt("MoneyCollected", go, ""),
+			"txtSupersUsed", Txt("SupersUsed", go, ""),
+			"txtItemsBought", Txt("ItemsBought", go, ""),
+			"txtPunches", Txt("Punches", go, ""),
+			"txtPlayTime", Txt("PlayTime", go, ""));
+		Txt("BtnBack", go, "Back");
+	}
+}
