@@ -128,11 +128,10 @@ static class Build
 	}
 
 	/// <summary>A prefab: made out of the scene, never updated nor found; Instantiate clones it.</summary>
-	public static GameObject Prefab(string name, string sprite, float lifeTime)
+	public static GameObject Prefab(string name, float lifeTime)
 	{
 		GameObject go = new GameObject(name);
 		Runtime.MakePrefab(go);
-		Add<SpriteRenderer>(go, "sprite", new Sprite(sprite));
 		if (lifeTime > 0)
 			Add<SelfDestruct>(go, "lifeTime", lifeTime);
 		return go;

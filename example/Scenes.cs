@@ -12,6 +12,7 @@ static class Scenes
 	{
 		SceneManager.Register("menu", Menu);
 		SceneManager.Register("stats", Stats);
+		SceneManager.Register("main", FightScene.Fight);
 	}
 
 	static void Menu()

@@ -389,9 +389,8 @@ public class Enemy : MonoBehaviour {
 	void Flinch(){
 
 		if(isEnterState){
-			// Earlier versions of the name aside, this stops any queued EnterPriming from ending
-			// the flinch.
-			CancelInvoke("EnterPriming");
+			// This stops an attack queued by a block outcome from ending the flinch.
+			CancelInvoke("EnterAttack");
 			animator.Play("Flinch");
 			attackCountDownTimer=0;
 			gbcContr.StopAllBlockButtons();

@@ -215,7 +215,10 @@ public class Game : MonoBehaviour {
 	}
 
 	public void ToMenu(){
-		gameData.UpdatePlayerData();
+		// GameOver has already recorded the round.
+		if(stateCurr!=State.GameOver){
+			gameData.UpdatePlayerData();
+		}
 		FindObjectOfType<SceneTransistor>().FadeToScene("menu",true);
 	}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -36,16 +37,65 @@ static class Host
 		return output.Result;
 	}
 
-	/// <summary>The lines of the last screen that show printed.</summary>
-	public static string[] Screen(string output)
+	/// <summary>Each screen that show printed, as its lines (with what the game printed after it).</summary>
+	public static List<string[]> Screens(string output)
 	{
-		string last = output.Substring(output.LastIndexOf("== ", StringComparison.Ordinal));
-		return last.Split('\n').Select(l => l.TrimEnd()).TakeWhile(l => l.Length > 0).ToArray();
+		List<List<string>> screens = new List<List<string>>();
+		foreach (string line in output.Split('\n').Select(l => l.TrimEnd()))
+		{
+			if (line.StartsWith("== "))
+				screens.Add(new List<string>());
+			if (screens.Count > 0)
+				screens[screens.Count - 1].Add(line);
+		}
+		return screens.Select(l => l.ToArray()).ToList();
 	}
 
-	/// <summary>The line of the last screen for the GameObject of that name, or null when it does not show.</summary>
+	/// <summary>The last screen that show printed.</summary>
+	public static string[] Screen(string output)
+	{
+		return Screens(output).Last();
+	}
+
+	/// <summary>The line of a screen for the GameObject of that name, or null when it does not show.</summary>
+	public static string Line(string[] screen, string name)
+	{
+		return screen.Select(l => l.Trim()).FirstOrDefault(l => l == name || l.StartsWith(name + ":") || l.StartsWith(name + " ["));
+	}
+
 	public static string Line(string output, string name)
 	{
-		return Screen(output).FirstOrDefault(l => l.Trim() == name || l.Trim().StartsWith(name + ":") || l.Trim().StartsWith(name + " ["));
+		return Line(Screen(output), name);
+	}
+
+	/// <summary>The text on GameObject name.</summary>
+	public static string Text(string[] screen, string name)
+	{
+		string line = Line(screen, name);
+		return line == null ? null : line.Substring(line.IndexOf(':') + 1).Trim();
+	}
+
+	/// <summary>How many GameObjects of a screen have names that start with prefix.</summary>
+	public static List<string> Named(string[] screen, string prefix)
+	{
+		return screen.Select(l => l.Trim().Split(' ', ':')[0]).Where(n => n.StartsWith(prefix)).ToList();
+	}
+
+	public static string Wait(int tenths)
+	{
+		return string.Join(";", Enumerable.Repeat("wait 0.1", tenths));
+	}
+
+	/// <summary>
+	/// Runs commands, then a screen every tenth of a second; the number of tenths until one fits. As runs
+	/// with the same seed and commands are the same, the commands plus Wait(that number) reach that screen.
+	/// </summary>
+	public static int TenthsUntil(string commands, Func<string[], bool> fits, int max = 300, int seed = 1)
+	{
+		string polls = string.Join(";", Enumerable.Repeat("wait 0.1;show", max));
+		List<string[]> screens = Screens(Run(commands + ";" + polls, null, seed));
+		int i = screens.FindIndex(s => fits(s));
+		Assert.True(i >= 0, "no screen fits");
+		return i + 1;
 	}
 }

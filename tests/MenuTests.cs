@@ -21,7 +21,7 @@ public class MenuTests
 		Assert.NotNull(Host.Line(output, "PnlQuit"));
 		Assert.Contains("Saving On Quit", output);
 		// The run ended at Quit: the second show printed nothing.
-		Assert.Single(output.Split('\n').Where(l => l.StartsWith("== ")));
+		Assert.Single(output.Split('\n'), l => l.StartsWith("== "));
 	}
 
 	[Fact]
@@ -63,6 +63,6 @@ public class MenuTests
 	{
 		string output = Host.Run("click Menu GoToStats;wait 1;show;click SceneTransistor FadeToScene menu;wait 1;show");
 		Assert.Contains("TitleBgm", Host.Screen(output.Substring(0, output.LastIndexOf("== "))));
-		Assert.Single(Host.Screen(output).Where(l => l == "TitleBgm"));
+		Assert.Single(Host.Screen(output), l => l == "TitleBgm");
 	}
 }
