@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using static Build;
 
 /// <summary>
@@ -13,6 +14,7 @@ static class Scenes
 		SceneManager.Register("menu", Menu);
 		SceneManager.Register("stats", Stats);
 		SceneManager.Register("main", FightScene.Fight);
+		SceneManager.Register("store", Store);
 	}
 
 	static void Menu()
@@ -61,5 +63,38 @@ static class Scenes
 			"txtPunches", Txt("Punches", go, ""),
 			"txtPlayTime", Txt("PlayTime", go, ""));
 		Txt("BtnBack", go, "Back");
+	}
+
+	static void Store()
+	{
+		Common();
+		GameObject canvas = Canvas();
+		MoneyToUi money = MoneyUi(canvas);
+		Obj("Cheat").AddComponent<Cheat>();
+
+		GameObject goShop = Obj("Shop", canvas);
+		Text txtName = Txt("TxtItemName", goShop, ""), txtPrice = Txt("TxtItemPrice", goShop, "");
+		GameObject goButton = Obj("LayeredButton", goShop);
+		string[] layers = { "Buy", "Equip", "Equipped" };
+		object[] layerInfo = new object[layers.Length];
+		for (int i = 0; i < layers.Length; i++)
+			layerInfo[i] = Nested(typeof(LayeredButton), "LayerInfo", "name", layers[i], "rectTrans", Txt("Layer" + layers[i], goButton, layers[i]).transform);
+		LayeredButton button = Add<LayeredButton>(goButton, "layerInfoCont", layerInfo);
+		Set(button, "shop", Add<Shop>(goShop, "jsonShop", Json("Shop.json"), "txtName", txtName, "txtPrice", txtPrice, "layeredButton", button, "moneyToUi", money));
+
+		GameObject goPromo = Obj("PromoCode", canvas);
+		InputField input = Obj("InputPromo", goPromo).AddComponent<InputField>();
+		GameObject goError = Obj("PromoError", goPromo);
+		UiPanel pnlError = Panel("PromoError", goError, out GameObject errorBase, "TxtInvalid", "Invalid code", "TxtCollected", "Code already collected");
+		Add<PromoError>(goError, "uiPnlCached", pnlError, "goInvalid", Child(errorBase, "TxtInvalid"), "goCollected", Child(errorBase, "TxtCollected"));
+		UiPanel pnlSuccess = Panel("PromoSuccess", goPromo, out GameObject successBase);
+		Add<PromoCode>(goPromo, "ifPromo", input, "jsonPromo", Json("Promo.json"), "promoError", goError.GetComponent<PromoError>(),
+			"uiPnlPromoSuccess", pnlSuccess, "txtUnlockedItem", Txt("TxtUnlockedItem", successBase, ""));
+	}
+
+	/// <summary>The child of parent with that name.</summary>
+	static GameObject Child(GameObject parent, string name)
+	{
+		return Runtime.AllObjects().Find(g => g.name == name && g.transform.parent == parent.transform);
 	}
 }

@@ -76,6 +76,8 @@ public class PromoCode : MonoBehaviour {
 
 						int bid = listPromo[i].boughtId;
 						if(bid != -1){
+							// Items bought since Start are kept.
+							nBoughtFlag = playerData.GetBoughtFlag();
 							PlayerData.OnFlag(ref nBoughtFlag, bid);
 							playerData.SetBoughtFlag(nBoughtFlag);
 						}
