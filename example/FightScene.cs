@@ -184,8 +184,8 @@ static class FightScene
 		if (isTutorial)
 		{
 			GameObject goTutorial = Obj("Tutorial", canvas);
-			string[] steps = { "Tap the red spots to punch", "Your meter reached 25: swipe up to uppercut", "Knockout! Tap a blue spot when the enemy winds up to block",
-				"Fill the meter for a super combo", "You are ready to fight" };
+			string[] steps = { "Tap the red spots to punch", "Tap a blue spot as the enemy winds up to block", "Swipe up to uppercut when a meter segment is full",
+				"A full meter starts a super combo", "You are ready to fight" };
 			GameObject[] goSteps = new GameObject[steps.Length];
 			for (int i = 0; i < steps.Length; i++)
 				goSteps[i] = Txt("Step" + i, goTutorial, steps[i]).gameObject;

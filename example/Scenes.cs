@@ -15,6 +15,7 @@ static class Scenes
 		SceneManager.Register("stats", Stats);
 		SceneManager.Register("main", FightScene.Fight);
 		SceneManager.Register("store", Store);
+		SceneManager.Register("tutorial", FightScene.Tutorial);
 	}
 
 	static void Menu()
