@@ -12,12 +12,11 @@ static class Build
 {
 	const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-	public static GameObject Obj(string name, GameObject parent = null, bool active = true)
+	public static GameObject Obj(string name, GameObject parent = null)
 	{
 		GameObject go = new GameObject(name, parent != null && parent.transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]);
 		if (parent != null)
 			go.transform.SetParent(parent.transform, false);
-		go.SetActive(active);
 		return go;
 	}
 

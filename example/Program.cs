@@ -125,9 +125,18 @@ public static class Program
 			if (m == null)
 				continue;
 			ParameterInfo[] ps = m.GetParameters();
-			object[] values = new object[ps.Length];
-			for (int i = 0; i < ps.Length; i++)
-				values[i] = i == 0 && arg != null ? (ps[0].ParameterType == typeof(int) ? (object)int.Parse(arg) : arg) : ps[i].DefaultValue;
+			object[] values = ps.Select(p => p.DefaultValue).ToArray();
+			if (arg != null && ps[0].ParameterType == typeof(int))
+			{
+				if (!int.TryParse(arg, out int number))
+				{
+					Error(call[0] + " needs a number");
+					return;
+				}
+				values[0] = number;
+			}
+			else if (arg != null)
+				values[0] = arg;
 			try
 			{
 				m.Invoke(mb, values);

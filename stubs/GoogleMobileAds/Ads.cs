@@ -17,12 +17,7 @@ namespace GoogleMobileAds.Api
 
 	public class AdSize
 	{
-		public static readonly AdSize Banner = new AdSize(320, 50);
-
-		public int Width { get; private set; }
-		public int Height { get; private set; }
-
-		public AdSize(int width, int height) { Width = width; Height = height; }
+		public static readonly AdSize Banner = new AdSize();
 	}
 
 	public class AdFailedToLoadEventArgs : EventArgs
@@ -61,7 +56,6 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request) { client.LoadAd(request); }
 		public void Show() { client.ShowBannerView(); }
 		public void Hide() { client.HideBannerView(); }
-		public void Destroy() { client.DestroyBannerView(); }
 	}
 
 	public class InterstitialAd : AdEvents
@@ -77,7 +71,6 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request) { client.LoadAd(request); }
 		public bool IsLoaded() { return client.IsLoaded(); }
 		public void Show() { client.ShowInterstitial(); }
-		public void Destroy() { client.DestroyInterstitial(); }
 	}
 }
 

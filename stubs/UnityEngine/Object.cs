@@ -128,7 +128,7 @@ namespace UnityEngine
 			if (value)
 				Runtime.Awaken(this);
 			else
-				Runtime.StopCoroutinesUnder(this);
+				Runtime.StopInactiveCoroutines();
 		}
 
 		public T AddComponent<T>() where T : Component

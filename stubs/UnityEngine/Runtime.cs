@@ -272,7 +272,8 @@ namespace UnityEngine
 			routines.RemoveAll(r => r.mb == mb);
 		}
 
-		internal static void StopCoroutinesUnder(GameObject go)
+		/// <summary>A coroutine stops when its object goes inactive.</summary>
+		internal static void StopInactiveCoroutines()
 		{
 			routines.RemoveAll(r => !r.mb || !r.mb.gameObject.activeInHierarchy);
 		}
