@@ -11,11 +11,6 @@ public class FightTests
 	/// <summary>Debug key W in the menu marks the five shop items bought: attack 12, critical 35%, super build 5.</summary>
 	const string PlayWithItems = "key W;" + Play;
 
-	static string TapAll(string name, int count)
-	{
-		return string.Join(";", Enumerable.Range(0, count).Select(i => "tap " + name + i));
-	}
-
 	static string TapEach(string name, int count)
 	{
 		return string.Join(";", Enumerable.Range(0, count).Select(i => "tap " + name + i + ";wait 0.02;show"));

@@ -81,6 +81,12 @@ static class Host
 		return screen.Select(l => l.Trim().Split(' ', ':')[0]).Where(n => n.StartsWith(prefix)).ToList();
 	}
 
+	/// <summary>Taps name0..name(count-1); a tap on one that does not show only prints an error line.</summary>
+	public static string TapAll(string name, int count)
+	{
+		return string.Join(";", Enumerable.Range(0, count).Select(i => "tap " + name + i));
+	}
+
 	public static string Wait(int tenths)
 	{
 		return string.Join(";", Enumerable.Repeat("wait 0.1", tenths));

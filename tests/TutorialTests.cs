@@ -10,9 +10,7 @@ public class TutorialTests
 
 	/// <summary>A tutorial played blind to its end: every spot tapped and a swipe each 0.2 s, a screen each 2 s.</summary>
 	static readonly Lazy<string> Played = new Lazy<string>(() => Run(Tutorial + ";" + string.Join(";", Enumerable.Range(0, 450).Select(k =>
-		TapAll + (k % 5 == 0 ? ";show" : "") + ";swipe;wait 0.2")) + ";wait 60;show"));
-
-	static readonly string TapAll = string.Join(";", Enumerable.Range(0, 16).Select(i => "tap Attack" + i));
+		TapAll("Attack", 16) + (k % 5 == 0 ? ";show" : "") + ";swipe;wait 0.2")) + ";wait 60;show"));
 
 	static int Step(string[] screen)
 	{
@@ -24,7 +22,7 @@ public class TutorialTests
 	{
 		// The shop items (debug key W) count for nothing here: each hit deals 1 and builds the meter by 1.
 		List<string[]> s = Screens(Run("key W;" + Tutorial + ";show;" + string.Join(";", Enumerable.Range(0, 3).Select(w =>
-			(w == 0 ? "wait 4.1;" : "wait 2.8;") + TapAll + ";wait 0.2;show"))));
+			(w == 0 ? "wait 4.1;" : "wait 2.8;") + TapAll("Attack", 16) + ";wait 0.2;show"))));
 		Assert.Equal("== tutorial", s[0][0]);
 		Assert.Equal(0, Step(s[0]));
 		Assert.Equal("100", Text(s[0], "TxtPlayerHpMax"));
