@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -78,15 +79,7 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T>() where T : Object
 		{
-			foreach (GameObject go in Runtime.AllObjects())
-			{
-				if (!go.activeInHierarchy)
-					continue;
-				foreach (Component c in go.components)
-					if (c is T t && !c.destroyed)
-						return t;
-			}
-			return null;
+			return Runtime.Live<T>().FirstOrDefault();
 		}
 	}
 
@@ -192,7 +185,7 @@ namespace UnityEngine
 
 		public static void print(object message)
 		{
-			Runtime.Out.WriteLine(message);
+			Console.WriteLine(message);
 		}
 
 		public void Invoke(string methodName, float time)

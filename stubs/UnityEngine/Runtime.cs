@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 
@@ -29,7 +28,6 @@ namespace UnityEngine
 			public int minFrame;
 		}
 
-		public static TextWriter Out = Console.Out;
 		public static bool HasQuit { get; private set; }
 
 		static readonly List<GameObject> sceneRoots = new List<GameObject>();
@@ -326,7 +324,8 @@ namespace UnityEngine
 					Send(c, name);
 		}
 
-		static List<T> Live<T>() where T : Behaviour
+		/// <summary>The components of type T on active GameObjects, in scene order.</summary>
+		internal static List<T> Live<T>() where T : class
 		{
 			List<T> list = new List<T>();
 			foreach (GameObject go in AllObjects())
