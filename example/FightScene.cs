@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using static Build;
@@ -31,6 +33,7 @@ static class FightScene
 
 	static void Scene(bool isTutorial)
 	{
+		List<GameObject> kept = Runtime.AllObjects();
 		Common();
 		GameObject cam = Object.FindObjectOfType<Camera>().gameObject;
 		GameObject canvas = Canvas();
@@ -176,10 +179,14 @@ static class FightScene
 		Add<NextStage>(goNext, "go", map, "game", game, "spriteCont", Sprites("stickWalk", "stickSit"), "imgWalk", Img("ImgWalk", map),
 			"rectTransCloneLine", Obj("CloneLine", map).transform);
 		GameObject goAudioDeath = AudioRandom("AudioPlayerDeath", null, "playerDeath").gameObject;
+		AudioSource bgm = Audio(Obj("AudioBgm"));
 		SetAll(game, "enemy", enemy, "player", player, "gbContr", gbc, "rdyGoComp", goRdy.GetComponent<ReadyGoComp>(), "gameData", gameData,
 			"uiGameOver", goOver.GetComponent<UiGameOver>(), "uiPnlPaused", pnlPaused, "txtKo", Txt("TxtKo", canvas, "0"), "txtGameState", Txt("TxtGameState", canvas, ""),
-			"audioBGM", Audio(Obj("AudioBgm")), "audioReadyFight", Audio(Obj("AudioReadyFight")), "audioPlayerDeath", goAudioDeath.GetComponent<AudioRandom>(),
+			"audioBGM", bgm, "audioReadyFight", Audio(Obj("AudioReadyFight")), "audioPlayerDeath", goAudioDeath.GetComponent<AudioRandom>(),
 			"nextStage", goNext.GetComponent<NextStage>(), "lootContr", lootContr, "googleAds", Ads(false));
+		// No buttons: it only applies the stored mute choices to the fight's music and sounds
+		AudioSource[] sounds = Runtime.AllObjects().Except(kept).SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a != bgm).ToArray();
+		Add<AudioSettings>(Obj("AudioSettings"), "audioBgm", bgm, "audioSounds", sounds);
 
 		if (isTutorial)
 		{

@@ -151,7 +151,7 @@ public static class Program
 		Error(go.name + " has no method " + call[0]);
 	}
 
-	/// <summary>Each active GameObject, indented by depth, with its text, sprite and fill.</summary>
+	/// <summary>Each active GameObject, indented by depth, with its text, sprite, fill, animator state and volume.</summary>
 	static void Show()
 	{
 		Console.WriteLine("== " + Application.loadedLevelName);
@@ -173,6 +173,12 @@ public static class Program
 				line += " [sprite " + sprite.name + "]";
 			if (img != null)
 				line += " [fill " + img.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) + "]";
+			Animator anim = go.GetComponent<Animator>();
+			if (anim != null && anim.state != null)
+				line += " [anim " + anim.state + (anim.stateEnded ? " ended]" : "]");
+			AudioSource audio = go.GetComponent<AudioSource>();
+			if (audio != null)
+				line += " [volume " + audio.volume.ToString("0.##", CultureInfo.InvariantCulture) + "]";
 			Console.WriteLine(line);
 		}
 	}

@@ -40,6 +40,11 @@ public class MenuTests
 		Assert.Contains("[sprite musicOff]", Host.Line(output, "BtnMusic"));
 		Assert.Contains("[sprite soundOff]", Host.Line(output, "BtnSound"));
 
+		// The fight applies the stored choices to its own music and sounds.
+		output = Host.Run("click Menu GoToPlay;wait 1;show", prefs);
+		Assert.Contains("[volume 0]", Host.Line(output, "AudioBgm"));
+		Assert.Contains("[volume 0]", Host.Line(output, "AudioRed"));
+
 		output = Host.Run("show;click AudioSettings ToggleMuteMusic;show", prefs);
 		Assert.Contains("[sprite musicOff]", Host.Line(output.Substring(0, output.LastIndexOf("== ")), "BtnMusic"));
 		Assert.Contains("[sprite musicOn]", Host.Line(output, "BtnMusic"));
@@ -62,7 +67,7 @@ public class MenuTests
 	public void TitleMusicIsKeptAcrossMenuScenes()
 	{
 		string output = Host.Run("click Menu GoToStats;wait 1;show;click SceneTransistor FadeToScene menu;wait 1;show");
-		Assert.Contains("TitleBgm", Host.Screen(output.Substring(0, output.LastIndexOf("== "))));
-		Assert.Single(Host.Screen(output), l => l == "TitleBgm");
+		Assert.NotNull(Host.Line(Host.Screen(output.Substring(0, output.LastIndexOf("== "))), "TitleBgm"));
+		Assert.Single(Host.Named(Host.Screen(output), "TitleBgm"));
 	}
 }

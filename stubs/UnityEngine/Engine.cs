@@ -164,6 +164,8 @@ namespace UnityEngine
 		public float speed = 1;
 		public AnimatorUpdateMode updateMode;
 		public string state { get; private set; }
+		/// <summary>True once the clip of the state played last has run to its end.</summary>
+		public bool stateEnded { get { return current != null && clipTime >= current.length; } }
 
 		public void AddClip(string stateName, float length, params (float time, string method)[] events)
 		{
