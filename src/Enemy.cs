@@ -389,8 +389,9 @@ public class Enemy : MonoBehaviour {
 	void Flinch(){
 
 		if(isEnterState){
-			// This stops an attack queued by a block outcome from ending the flinch.
-			CancelInvoke("EnterAttack");
+			// This stops an attack queued by a block outcome, or the attack's recovery (EnterIdle),
+			// from ending the flinch.
+			CancelInvoke();
 			animator.Play("Flinch");
 			attackCountDownTimer=0;
 			gbcContr.StopAllBlockButtons();

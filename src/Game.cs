@@ -44,6 +44,8 @@ public class Game : MonoBehaviour {
 
 	State stateCurr=State.ReadyGo;
 	State stateNext=State.ReadyGo;
+	// The states to go back to when the game resumes.
+	State stateCurrPaused, stateNextPaused;
 
 	int koCount;
 
@@ -203,14 +205,19 @@ public class Game : MonoBehaviour {
 		
 		// Invoke timers and Time.deltaTime stop while the time scale is 0.
 		Time.timeScale=0;
+		if(stateNext!=State.Paused){
+			stateCurrPaused=stateCurr;
+			stateNextPaused=stateNext;
+		}
 		stateNext=State.Paused;
 		uiPnlPaused.Show();
 
 	}
 
 	public void ResumeGame(){
-		stateNext=State.Play;
-		// Resuming always returns to Play, whatever state was active before pausing.
+		// Resuming returns to the state active before pausing, without entering it again.
+		stateCurr=stateCurrPaused;
+		stateNext=stateNextPaused;
 		Time.timeScale=1;
 	}
 

@@ -156,6 +156,8 @@ public class GoogleAds : MonoBehaviour
     public void HandleInterstitialFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
         MonoBehaviour.print("HandleInterstitialFailedToLoad event received with message: " + args.Message);
+        // The next Start requests another.
+        interstitialLoaded = false;
     }
 
     public void HandleInterstitialOpened(object sender, EventArgs args)
@@ -171,6 +173,8 @@ public class GoogleAds : MonoBehaviour
     public void HandleInterstitialClosed(object sender, EventArgs args)
     {
         MonoBehaviour.print("HandleInterstitialClosed event received");
+        // An interstitial shows once; the next Start requests another.
+        interstitialLoaded = false;
     }
 
     public void HandleInterstitialLeftApplication(object sender, EventArgs args)

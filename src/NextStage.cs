@@ -71,9 +71,8 @@ public class NextStage : MonoBehaviour
         // Clamped to 1 so the slide stops at the end.
         timer = t > 1 ? 1 : t;
 
-        // At timer 0 this is sectionNext; at 1 it is 2*sectionNext - sectionPrev, one section
-        // further left.
-        sectionCurr = sectionNext - ((sectionPrev - sectionNext) * timer);
+        // From sectionPrev at timer 0 to sectionNext at 1.
+        sectionCurr = sectionPrev - ((sectionPrev - sectionNext) * timer);
         Vector3 v = rectTransCloneLine.anchoredPosition;
         v.x = sectionCurr;
         rectTransCloneLine.anchoredPosition = v;

@@ -76,7 +76,6 @@ public class PlayerData : MonoBehaviour
 
         //Set Prefs
         PlayerPrefs.SetInt("money", money);
-        // Changes stay only in PlayerPrefs' memory until the platform flushes them.
         PlayerPrefs.SetInt("level", level);
         PlayerPrefs.SetInt("boughtFlag", boughtFlag);
         PlayerPrefs.SetInt("equippedId", equippedId);
@@ -88,6 +87,7 @@ public class PlayerData : MonoBehaviour
         PlayerPrefs.SetInt("itemsBought", itemsBought);
         PlayerPrefs.SetInt("punches", punches);
         PlayerPrefs.SetInt("overallPlayTime", overallPlayTime);
+        PlayerPrefs.Save();
     }
 
     public int GetMoney()

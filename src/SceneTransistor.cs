@@ -33,8 +33,10 @@ public class SceneTransistor : MonoBehaviour {
 				animFader.updateMode = AnimatorUpdateMode.UnscaledTime;
 			}
 			animFader.SetTrigger ("Out");
+		} else if (Time.timeScale == 0f) {
+			// Invoke uses scaled time and never fires while the game is paused.
+			GoToNextScene ();
 		} else {
-			// Invoke uses scaled time, so with timeScale at zero this never fires.
 			Invoke ("GoToNextScene", timer);
 		}
 

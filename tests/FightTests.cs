@@ -180,6 +180,13 @@ public class FightTests
 		Assert.Equal("28/28", Text(s[1], "TxtBarHp"));
 		Assert.Equal("ReadyGo", Text(s[1], "TxtGameState"));
 		Assert.Equal("Play", Text(s[2], "TxtGameState"));
+
+		// Paused and resumed while the enemy lies dead, the knockout still counts once.
+		List<string[]> paused = Screens(Run(PlayWithItems + ";wait 4.1;" + TapAll("Attack", 16)
+			+ ";click Game PauseGame;click UiPanelPaused Hide;click ResumeCountDown BeginCountdown;wait 3.2;show;wait 3;show"));
+		Assert.Equal("1", Text(paused[0], "TxtKo"));
+		Assert.Equal("1", Text(paused[1], "TxtKo"));
+		Assert.Equal("2", Text(paused[1], "TxtEnemyLvl"));
 	}
 
 	[Fact]
@@ -211,6 +218,10 @@ public class FightTests
 
 		string stats = Run("click Menu GoToStats;wait 1;show", prefs);
 		Assert.Equal(playTime.ToString(), Text(Screen(stats), "PlayTime"));
+
+		// The next game over in the same session shows a new ad.
+		string twice = Run(Play + ";wait 90;click Game ToMenu;wait 1;" + Play + ";wait 90");
+		Assert.Equal(2, twice.Split("HandleInterstitialOpened").Length - 1);
 	}
 
 	[Fact]
@@ -276,13 +287,17 @@ public class FightTests
 	}
 
 	[Fact]
-	public void FlinchCancelsTheAttackQueuedByALateBlock()
+	public void FlinchCancelsTheAttackQueuedByALateBlockOrThePunchsRecovery()
 	{
 		string meter = Play + ";" + Keys("Space", 13);
 		List<string[]> s = Screens(Run(meter + ";" + Wait(TenthsUntil(meter, Primes(1))) + ";wait 1.05;swipe;show;wait 0.6;show"));
 		Assert.NotEmpty(Named(s[0], "Late(Clone)"));
 		Assert.Single(Named(s[1], "Injury"));
 		Assert.Equal(100, PlayerHp(s[1]));
+
+		// A flinch right after a punch lands outlasts the punch's half-second recovery.
+		string landed = meter + ";" + Wait(TenthsUntil(meter, x => PlayerHp(x) < 100));
+		Assert.Contains("[anim Flinch]", Line(Run(landed + ";swipe;wait 0.55;show"), "Enemy"));
 	}
 
 	[Fact]

@@ -1,6 +1,7 @@
 // Stand-in for the Google Mobile Ads plug-in: no ad network. Loading gives a blank ad (AdLoaded);
-// Show on an interstitial raises AdOpened, AdClosing and AdClosed. BannerView and InterstitialAd go
-// through one client that implements src's client interfaces and calls back through IAdListener.
+// Show on an interstitial raises AdOpened, AdClosing and AdClosed, and uses it up. BannerView and
+// InterstitialAd go through one client that implements src's client interfaces and calls back
+// through IAdListener.
 using System;
 using GoogleMobileAds.Api;
 using GoogleMobileAds.Common;
@@ -101,6 +102,7 @@ namespace GoogleMobileAds
 
 		public void ShowInterstitial()
 		{
+			loaded = false;
 			listener.FireAdOpened();
 			listener.FireAdClosing();
 			listener.FireAdClosed();

@@ -256,6 +256,8 @@ namespace UnityEngine
 
 		public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
 		public static void SetFloat(string key, float value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
+		/// <summary>Each Set has already written the file.</summary>
+		public static void Save() { }
 
 		public static void DeleteAll()
 		{
